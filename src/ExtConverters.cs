@@ -1,0 +1,6 @@
+namespace EvbeRix
+{
+    class ExtConverters
+    {
+    }
+}

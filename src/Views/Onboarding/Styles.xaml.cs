@@ -1,0 +1,16 @@
+using EvbeRix.Global;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace EvbeRix.Views.Onboarding
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Styles : ResourceDictionary
+    {
+        public Styles()
+        {
+            // Fills this dictionary from Styles.xaml; without it, no styles exist.
+            InitializeComponent();
+        }
+    }
+}
