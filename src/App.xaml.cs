@@ -16,7 +16,7 @@ namespace EvbeRix
     {
 
         /// <summary>
-        /// Set only when a ShortName is stored; otherwise it stays null, as does FlexiUrl.
+        /// Set from the stored ShortName at start and again at sign-in, as is FlexiUrl; null before.
         /// </summary>
         public static string BaseImageUrl { get; set; }
         public static string AuthUrl { get; } = "https://api.bankhub.example/api/AppAuth/";

@@ -202,6 +202,8 @@ namespace EvbeRix.Views
             var investScroll = new ScrollView();
             var investStack = new StackLayout { Padding = new Thickness(16d) };
             investList = investStack;
+            NameScope.SetNameScope(investStack, new NameScope());
+            ((INameScope)investStack).RegisterName("investList", investStack);
             investStack.SetBinding(BindableLayout.ItemsSourceProperty, "InvestData");
             investStack.Spacing = 16d;
 

@@ -1,12 +1,10 @@
 using EvbeRix.Controls;
 using EvbeRix.Helpers;
-using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace EvbeRix.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Dashboard : ContentPage
     {
         /// <summary>

@@ -32,6 +32,7 @@ namespace EvbeRix.Views
 			{
 				Logo = App.LoginInfo.Logo;
 			}
+			BindingContext = this;
 			
 
 			// Toggles the drawer when a "OpenMaster" message is sent with a MainPage as sender.

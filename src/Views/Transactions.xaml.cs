@@ -1,7 +1,6 @@
 using EvbeRix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Syncfusion.SfRotator.XForms;
 using System;
 using System.ComponentModel;
 using System.Net.Http.Headers;

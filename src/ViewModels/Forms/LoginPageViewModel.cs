@@ -30,10 +30,9 @@ namespace EvbeRix.ViewModels.Forms
             {
                 Logo = App.LoginInfo.Logo;
             }
-            // Removing the earlier registration first keeps one handler per message when this view
-            // model is created again.
-            MessagingCenter.Unsubscribe<string, string>("BMobile", "PswdReset");
-            MessagingCenter.Subscribe<string, string>("BMobile", "PswdReset", tempPasswordReceived);
+            // Each view model of the sign-in screen subscribes for itself, so the temporary password
+            // reaches the one that the password field binds.
+            MessagingCenter.Subscribe<string, string>(this, "PswdReset", tempPasswordReceived);
         }
 
         /// <summary>
@@ -128,6 +127,10 @@ namespace EvbeRix.ViewModels.Forms
                         // be set before MainPage is created.
                         App.LoginInfo.Data = Comm.GetDictValue(resp, "data");
                         App.LoginInfo.UPhone = Username.Trim();
+                        // The session's institution, also when it was activated or switched in
+                        // this run.
+                        App.FlexiUrl = "https://" + App.LoginInfo.ShortName + ".bankhub.example/";
+                        App.BaseImageUrl = "https://" + App.LoginInfo.ShortName + ".bankhub.example/AIMG/" + App.LoginInfo.ShortName + "/customers/";
                         // Replacing MainPage removes the login page from navigation instead of
                         // pushing over it.
                         Application.Current.MainPage = new MainPage();

@@ -1,4 +1,3 @@
-using EvbeRix.Global;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

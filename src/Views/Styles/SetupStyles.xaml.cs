@@ -1,8 +1,12 @@
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
+
+[assembly: XamlResourceId("EvbeRix.Views.Styles.SetupStyles.xaml", "Views/Styles/SetupStyles.xaml", typeof(EvbeRix.Views.Styles.SetupStyles))]
 
 namespace EvbeRix.Views.Styles
 {
+    [Preserve(AllMembers = true)]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SetupStyles : ResourceDictionary
     {

@@ -1,0 +1,7 @@
+namespace EvbeRix.Models
+{
+    public class Item
+    {
+        public string Text { get; set; }
+    }
+}
