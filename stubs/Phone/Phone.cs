@@ -28,10 +28,12 @@ namespace Host
     {
         readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
         readonly Thread thread;
+        readonly string dataFolder;
         readonly string propertiesFile;
         readonly SmsReader sms;
         readonly List<Timer> timers = new List<Timer>();
         List<Page> shown = new List<Page>();
+        Page shownMain;
 
         public App App { get; private set; }
 
@@ -49,6 +51,7 @@ namespace Host
         public Phone(string dataFolder, string smsOutbox)
         {
             Directory.CreateDirectory(dataFolder);
+            this.dataFolder = dataFolder;
             propertiesFile = Path.Combine(dataFolder, "properties.json");
             sms = new SmsReader(smsOutbox);
             thread = new Thread(Loop) { IsBackground = true, Name = "main" };
@@ -81,6 +84,8 @@ namespace Host
         /// </summary>
         public void Stop()
         {
+            if (queue.IsAddingCompleted)
+                return;
             Run(() => App.SendSleepAsync()).Wait();
             sms.Stop();
             lock (timers)
@@ -127,6 +132,8 @@ namespace Host
         {
             if (!IsInvokeRequired)
                 return work();
+            if (queue.IsAddingCompleted)
+                throw new InvalidOperationException("The phone has stopped.");
             var done = new TaskCompletionSource<T>();
             Post(() =>
             {
@@ -189,6 +196,11 @@ namespace Host
             if (main == null)
                 return;
             var modals = main.Navigation.ModalStack;
+            // A new main page starts the screen over: the modal pages shown before are dropped.
+            if (main != shownMain)
+                for (var count = modals.Count; count > 0; count--)
+                    main.Navigation.PopModalAsync(false);
+            shownMain = main;
             foreach (var page in Enumerable.Prepend(modals, main).SelectMany(p => Pages(p, false)))
                 page.IsPlatformEnabled = true;
             var onScreen = Pages(modals.Count > 0 ? modals[modals.Count - 1] : main, true).ToList();
@@ -385,7 +397,7 @@ namespace Host
                 case Entry entry:
                     return "[" + entry.Placeholder + ": " + (entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text) + "]";
                 case SfButton button:
-                    return "(" + button.Text + ")";
+                    return string.IsNullOrEmpty(button.Text) ? null : "(" + button.Text + ")";
                 case SfTabItem tab:
                     return "tab " + tab.Title + (((SfTabView)tab.Parent).Items.IndexOf(tab) == ((SfTabView)tab.Parent).SelectedIndex ? " *" : "");
                 case Picker picker:
@@ -468,7 +480,7 @@ namespace Host
         public string GetMD5Hash(string input) => throw new NotSupportedException();
         public Color GetNamedColor(string name) => throw new NotSupportedException();
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+        public IIsolatedStorageFile GetUserStoreForApplication() => new AppStorage(Path.Combine(dataFolder, "storage"));
         public void QuitApplication() => throw new NotSupportedException();
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => throw new NotSupportedException();
 
@@ -491,6 +503,25 @@ namespace Host
         public IResourceDictionary GetSystemResources()
         {
             return new ResourceDictionary();
+        }
+
+        // The app's own storage (the image cache keeps its files there), a folder of the phone.
+        class AppStorage : IIsolatedStorageFile
+        {
+            readonly string root;
+
+            public AppStorage(string root)
+            {
+                this.root = root;
+                Directory.CreateDirectory(root);
+            }
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Path.Combine(root, path)));
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Path.Combine(root, path)));
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Path.Combine(root, path)));
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult<DateTimeOffset>(File.GetLastWriteTime(Path.Combine(root, path)));
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Path.Combine(root, path), mode, access, share));
         }
 
         // Continuations of awaits made on the main thread come back to it, as on a phone.
