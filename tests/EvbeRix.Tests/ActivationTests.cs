@@ -10,8 +10,8 @@ namespace EvbeRix.Tests
         [Fact]
         public void Setup_app_stores_the_institution_that_the_next_start_uses()
         {
-            var folder = NewFolder();
-            var phone = Start(folder, WalkedThrough);
+            var folder = NewFolder(WalkedThrough);
+            var phone = Start(folder);
             phone.Tap("Setup App");
             Assert.True(Opens<AppSetupPage>(phone));
             phone.Type("Institution Code", "ACB01");

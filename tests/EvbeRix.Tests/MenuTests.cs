@@ -34,8 +34,7 @@ namespace EvbeRix.Tests
         [Fact]
         public void The_menu_header_shows_the_institutions_logo_once_one_is_stored()
         {
-            var folder = NewFolder();
-            Start(folder, WalkedThrough).Stop();
+            var folder = NewFolder(WalkedThrough);
             var phone = SignIn("0200000000", "TRAINING_PASSWORD_PLACEHOLDER", folder);
             phone.Tap("menu.png");
             Assert.Contains("image bmlogo.png", Screen(phone));

@@ -22,18 +22,19 @@ namespace EvbeRix.Tests
 
         readonly List<Phone> phones = new List<Phone>();
 
-        protected static string NewFolder()
-        {
-            return Directory.CreateTempSubdirectory("phone").FullName;
-        }
-
         /// <summary>
-        /// Starts the app on a phone whose data folder holds the Properties given, if any.
+        /// A phone's new data folder, holding the Properties given, if any.
         /// </summary>
-        protected Phone Start(string folder, object properties = null)
+        protected static string NewFolder(object properties = null)
         {
+            var folder = Directory.CreateTempSubdirectory("phone").FullName;
             if (properties != null)
                 File.WriteAllText(Path.Combine(folder, "properties.json"), JsonConvert.SerializeObject(properties));
+            return folder;
+        }
+
+        protected Phone Start(string folder)
+        {
             App.LoginInfo = new LoginData();
             App.FlexiUrl = null;
             App.BaseImageUrl = null;
@@ -45,7 +46,7 @@ namespace EvbeRix.Tests
 
         protected Phone Start(object properties)
         {
-            return Start(NewFolder(), properties);
+            return Start(NewFolder(properties));
         }
 
         /// <summary>
@@ -53,7 +54,7 @@ namespace EvbeRix.Tests
         /// </summary>
         protected Phone SignIn(string phoneNumber, string password, string folder = null)
         {
-            var phone = folder == null ? Start(Activated) : Start(folder);
+            var phone = Start(folder ?? NewFolder(Activated));
             phone.Type("Phone Number", phoneNumber);
             phone.Type("Password", password);
             phone.Tap("LOG IN");
