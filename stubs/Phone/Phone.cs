@@ -38,13 +38,12 @@ namespace Host
         public App App { get; private set; }
 
         /// <summary>
-        /// Alerts as "title: message", pages that appeared, addresses opened in the browser and
-        /// exceptions that reached the main thread, in order; read them on the main thread.
+        /// Alerts as "title: message", pages that appeared and addresses opened in the browser, in
+        /// order; read them on the main thread.
         /// </summary>
         public List<string> Alerts { get; } = new List<string>();
         public List<Page> Screens { get; } = new List<Page>();
         public List<string> Browser { get; } = new List<string>();
-        public List<string> Errors { get; } = new List<string>();
 
         /// <param name="dataFolder">Where the app's Properties are kept between starts.</param>
         /// <param name="smsOutbox">The bank's SMS outbox file, or null for a phone without texts.</param>
@@ -107,7 +106,6 @@ namespace Host
                 }
                 catch (Exception e)
                 {
-                    Errors.Add(e.ToString());
                     Console.WriteLine("crash: " + e);
                 }
             }
