@@ -211,10 +211,15 @@ namespace EvbeRix.ViewModels
                     }
                 }
                 else
+                {
                     Comm.Alert("Error", message, "OK");
+                    _itm = null;
+                }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Comm.Alert("Error", ex.Message, "OK");
+                _itm = null;
             }
             finally
             {
@@ -222,9 +227,9 @@ namespace EvbeRix.ViewModels
                 // throws.
                 PopupNavigation.Instance.PopAsync();
             }
-            // This navigates even after an error alert or an exception, in which case ViewLoan
-            // gets an empty LoanInfo.
-            await Application.Current.MainPage.Navigation.PushModalAsync(new NavigationPage(new Views.ViewLoan(_itm)));
+            // After an error alert or an exception, ViewLoan is not opened.
+            if (_itm != null)
+                await Application.Current.MainPage.Navigation.PushModalAsync(new NavigationPage(new Views.ViewLoan(_itm)));
             // The guard is only reset after the modal push completes, so taps made during the load
             // are ignored.
             instancex = false;

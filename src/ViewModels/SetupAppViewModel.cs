@@ -76,10 +76,12 @@ namespace EvbeRix.ViewModels
 
         /// <summary>
         /// It subscribes before asking the platform to read SMS, so a message that arrives at once
-        /// is still caught.
+        /// is still caught. The subscription of an earlier setup view model is dropped first, so
+        /// only the newest one handles the text.
         /// </summary>
         private async void ReadSMS()
         {
+            MessagingCenter.Unsubscribe<string, string>("BMobile", "InstCode");
             MessagingCenter.Subscribe<string, string>("BMobile", "InstCode", OtpRecieved);
 
             DependencyService.Get<IBaseUrl>().GetSMS();
@@ -148,13 +150,16 @@ namespace EvbeRix.ViewModels
         }
         /// <summary>
         /// The message text must contain "Inst" followed by space-separated words. For example,
-        /// "Inst ABC12 Code 98765" gives InstCode ABC12 and ActivationCode 98765.
+        /// "Inst ABC12 Code 98765" gives InstCode ABC12 and ActivationCode 98765. A text without
+        /// "Inst", or with fewer than four words from it, leaves the fields as they are.
         /// </summary>
         private void OtpRecieved(string arg1, string otpValue)
         {
-            // If "Inst" is missing, IndexOf returns -1 and Substring throws. If there are fewer
-            // than four words, the indexing throws.
+            if (otpValue.IndexOf("Inst") < 0)
+                return;
             string[] words = otpValue.Substring(otpValue.IndexOf("Inst")).Split(' ');
+            if (words.Length < 4)
+                return;
             string _InstCode = words[1].Trim();
             string _Activation = words[3].Trim();
             InstCode = _InstCode;

@@ -52,12 +52,11 @@ namespace EvbeRix.ViewModels
                     {
                         App.LoginInfo.AccNumber = CASA2.AccNumber;
                     }
-                    // AccName gets the number here, and Accounts appends it again. For example,
-                    // name "Savings" and number "123" give CASAData name "Savings - 123" and
-                    // Accounts entry "Savings - 123 - 123".
+                    // AccName gets the number here. For example, name "Savings" and number "123"
+                    // give the name and Accounts entry "Savings - 123".
                     CASA2.AccName = CASA2.AccName + " - " + CASA2.AccNumber;
                     CASAData.Add(CASA2);
-                    Accounts.Add(CASA2.AccName + " - " + CASA2.AccNumber);
+                    Accounts.Add(CASA2.AccName);
                 }
 
 
@@ -72,7 +71,7 @@ namespace EvbeRix.ViewModels
             try
             {
                 // The list is cleared before the request, so rows from an earlier load never mix
-                // with the new ones, and a failed load leaves it empty.
+                // with the new ones, and a failed load leaves it empty with an error alert.
                 TransData.Clear();
                 var payload = new Dictionary<string, string>()
                 {
@@ -136,8 +135,9 @@ namespace EvbeRix.ViewModels
                     Comm.Alert("Error", message, "OK");
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Comm.Alert("Error", ex.Message, "OK");
             }
             finally
             {

@@ -1,6 +1,8 @@
 using System.IO;
 using System.Linq;
+using EvbeRix.ViewModels;
 using EvbeRix.Views;
+using Xamarin.Forms;
 using Xunit;
 
 namespace EvbeRix.Tests
@@ -48,15 +50,22 @@ namespace EvbeRix.Tests
         }
 
         [Fact]
-        public void The_banks_activation_text_fills_in_the_codes()
+        public void The_banks_activation_text_fills_in_the_codes_of_the_open_setup_page()
         {
             var phone = Start(WalkedThrough);
             phone.Tap("Setup App");
             Assert.True(Opens<AppSetupPage>(phone));
+            var closed = (SetupAppViewModel)phone.Run(() => phone.Screens.Last().BindingContext);
+            phone.Back();
+            phone.Tap("Setup App");
+            Assert.True(phone.WaitFor(() => phone.Screens.Count(s => s is AppSetupPage) == 2));
 
+            // A text too short to hold both codes leaves the fields as they are.
+            phone.Run(() => MessagingCenter.Send<string, string>("BMobile", "InstCode", "Inst KRB01"));
             File.AppendAllText(Outbox, "Your app activation: Inst KRB01 Code 73190\n");
 
             Assert.True(phone.WaitFor(() => Screen(phone).Contains("[Institution Code: KRB01]") && Screen(phone).Contains("[Activation Code: 73190]")));
+            Assert.Null(closed.InstCode);
         }
     }
 }

@@ -12,6 +12,9 @@ namespace EvbeRix.Tests
         public void A_reset_texts_a_temporary_password_that_fills_the_password_field_and_signs_in()
         {
             var phone = Start(Activated);
+            // A text with nothing after "password:" leaves the field as it is.
+            phone.Run(() => MessagingCenter.Send<string, string>("BMobile", "PswdReset", "Your password:"));
+            Assert.Contains("[Password: ]", Screen(phone));
             phone.Tap("Reset Password");
             phone.Type("Phone Number", "0244999999");
             phone.Tap("Reset Password");

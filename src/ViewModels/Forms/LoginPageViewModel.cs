@@ -37,14 +37,18 @@ namespace EvbeRix.ViewModels.Forms
 
         /// <summary>
         /// The message must contain "assword:" followed by a space and the password. "temporary
-        /// password: Ab12 now" splits into "assword:", "Ab12", "now", giving "Ab12". Without
-        /// "assword:", Substring throws; with nothing after it, the index 1 lookup throws.
+        /// password: Ab12 now" splits into "assword:", "Ab12", "now", giving "Ab12". A text
+        /// without "assword:", or with nothing after it, leaves the password as it is.
         /// </summary>
         private void tempPasswordReceived(string arg, string temppassword)
         {
+            if (temppassword.IndexOf("assword:") < 0)
+                return;
             var idx = temppassword.Substring(temppassword.IndexOf("assword:"));
 
             var spt = idx.Split(' ');
+            if (spt.Length < 2)
+                return;
             // Setting the property raises change notification, so the bound field shows the
             // temporary password.
             Password = spt[1].Trim(); ;
