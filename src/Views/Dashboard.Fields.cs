@@ -4,7 +4,7 @@ using Xamarin.Forms;
 namespace EvbeRix.Views
 {
     /// <summary>
-    /// The parts a XAML file would have generated for the page that Dashboard.2 builds in code.
+    /// The parts a XAML file would have generated for the page that Dashboard.Layout builds in code.
     /// </summary>
     public partial class Dashboard : ContentPage
     {
@@ -27,7 +27,7 @@ namespace EvbeRix.Views
         }
 
         /// <summary>
-        /// Loads an investment card; the card itself is built in Dashboard.4.
+        /// Loads an investment card; the card itself is built in Dashboard.InvestmentCard.
         /// </summary>
         private sealed partial class h
         {
