@@ -15,7 +15,7 @@ namespace EvbeRix.Views
         /// <summary>
         /// Loads a loan card: the page's own LoadDataTemplate builds it.
         /// </summary>
-        private sealed class g
+        private sealed class LoanCardLoader
         {
             internal object[] parentValues;
             internal Dashboard root;
@@ -29,7 +29,7 @@ namespace EvbeRix.Views
         /// <summary>
         /// Loads an investment card; the card itself is built in Dashboard.InvestmentCard.
         /// </summary>
-        private sealed partial class h
+        private sealed partial class InvestmentCardLoader
         {
             internal object[] parentValues;
             internal Dashboard root;

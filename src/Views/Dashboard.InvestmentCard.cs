@@ -7,7 +7,7 @@ namespace EvbeRix.Views
 {
     public partial class Dashboard : ContentPage
     {
-        private sealed partial class h
+        private sealed partial class InvestmentCardLoader
         {
             /// <summary>
             /// Each call builds a fresh card, so no view is shared between list items.

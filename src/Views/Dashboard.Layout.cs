@@ -167,7 +167,7 @@ namespace EvbeRix.Views
             loansStack.Spacing = 16d;
 
             var loanTemplate = new DataTemplate();
-            var loanTemplateLoader = new g();
+            var loanTemplateLoader = new LoanCardLoader();
             loanTemplateLoader.parentValues = new object[]
             {
                 loanTemplate, loansStack, loansScroll, loansContainer, loansGrid, loansTab, tabView,
@@ -208,7 +208,7 @@ namespace EvbeRix.Views
             investStack.Spacing = 16d;
 
             var investTemplate = new DataTemplate();
-            var investTemplateLoader = new h();
+            var investTemplateLoader = new InvestmentCardLoader();
             investTemplateLoader.parentValues = new object[]
             {
                 investTemplate, investStack, investScroll, investContainer, investmentsTab, tabView,
