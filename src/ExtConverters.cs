@@ -28,7 +28,7 @@ namespace EvbeRix
         /// <summary>
         /// Equal, ignoring case; null equals only null.
         /// </summary>
-        public static bool Equalx(this string text, string other)
+        public static bool EqualsIgnoreCase(this string text, string other)
         {
             return string.Equals(text, other, StringComparison.OrdinalIgnoreCase);
         }

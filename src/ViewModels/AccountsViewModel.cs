@@ -43,9 +43,9 @@ namespace EvbeRix.ViewModels
                     // output.
                     if (cs.ABal.ToDecimal() >= 0)
                         cs.IsCredited = true;
-                    // Only an exact "Active" match under Equalx sets IsActive; any other status
-                    // leaves it false.
-                    if (cs.Status.Equalx("Active"))
+                    // Only "Active", in any letter case, sets IsActive; any other status leaves it
+                    // false.
+                    if (cs.Status.EqualsIgnoreCase("Active"))
                         cs.IsActive = true;
                     CASAData.Add(cs);
                 }

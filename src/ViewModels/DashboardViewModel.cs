@@ -26,7 +26,7 @@ namespace EvbeRix.ViewModels
         /// Re-entry guard shared by both selection handlers so that a double tap opens only one
         /// modal page.
         /// </summary>
-        private bool instancex { get; set; }
+        private bool isOpeningItem { get; set; }
 
         public Command LoanSelectedCommand { get; set; }
         public Command InvestSelectedCommand { get; set; }
@@ -154,8 +154,8 @@ namespace EvbeRix.ViewModels
         /// </summary>
         private async void LoanItemSelected(object selectedItem)
         {
-            if (instancex) return;
-            instancex = true;
+            if (isOpeningItem) return;
+            isOpeningItem = true;
             await PopupNavigation.Instance.PushAsync(new LoadingPage("Please Wait..."));
             LoanItem itm = (LoanItem)selectedItem;
             LoanInfo _itm = new LoanInfo();
@@ -232,15 +232,15 @@ namespace EvbeRix.ViewModels
                 await Application.Current.MainPage.Navigation.PushModalAsync(new NavigationPage(new Views.ViewLoan(_itm)));
             // The guard is only reset after the modal push completes, so taps made during the load
             // are ignored.
-            instancex = false;
+            isOpeningItem = false;
         }
         private async void InvestItemSelected(object selectedItem)
         {
-            if (instancex) return;
-            instancex = true;
+            if (isOpeningItem) return;
+            isOpeningItem = true;
             LoanInfo itm = (LoanInfo)selectedItem;
             await Application.Current.MainPage.Navigation.PushModalAsync(new NavigationPage(new Views.ViewInvest(itm)));
-            instancex = false;
+            isOpeningItem = false;
         }
         void TMenu(object sender)
         {
