@@ -23,62 +23,58 @@ namespace EvbeRix.ViewModels
     public class ChangePasswordViewModel : BaseViewModel
     {
 
-        private string iInst;
-        private string iPhone;
-        private string iCode;
+        private string curPassword;
+        private string newPassword;
+        private string rePassword;
 
-        /// <summary>
-        /// The backing fields carry other names, but each property pairs with one field and raises
-        /// its own name.
-        /// </summary>
         public string CurPassword
         {
-            get { return iInst; }
+            get { return curPassword; }
 
             set
             {
-                if (iInst == value)
+                if (curPassword == value)
                 {
                     return;
                 }
-                iInst = value;
+                curPassword = value;
                 this.NotifyPropertyChanged("CurPassword");
             }
         }
         public string NewPassword
         {
-            get { return iPhone; }
+            get { return newPassword; }
 
             set
             {
-                if (iPhone == value)
+                if (newPassword == value)
                 {
                     return;
                 }
-                iPhone = value;
+                newPassword = value;
                 this.NotifyPropertyChanged("NewPassword");
             }
         }
         public string RePassword
         {
-            get { return iCode; }
+            get { return rePassword; }
 
             set
             {
-                if (iCode == value)
+                if (rePassword == value)
                 {
                     return;
                 }
-                iCode = value;
+                rePassword = value;
                 this.NotifyPropertyChanged("RePassword");
             }
         }
         public Command ChangePassword { get; set; }
         public ChangePasswordViewModel()
         {
-            ChangePassword = new Command((sender) => ActivateClicked(sender));
+            ChangePassword = new Command((sender) => ChangePasswordClicked(sender));
         }
-        private async void ActivateClicked(object sender)
+        private async void ChangePasswordClicked(object sender)
         {
             LoginData lg = new LoginData();
             lg.ApiEndpoint = App.AuthUrl;
