@@ -160,10 +160,8 @@ namespace EvbeRix.ViewModels
             string[] words = otpValue.Substring(otpValue.IndexOf("Inst")).Split(' ');
             if (words.Length < 4)
                 return;
-            string _InstCode = words[1].Trim();
-            string _Activation = words[3].Trim();
-            InstCode = _InstCode;
-            ActivationCode = _Activation;
+            InstCode = words[1].Trim();
+            ActivationCode = words[3].Trim();
         }
 
     }

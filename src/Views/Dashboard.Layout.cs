@@ -134,7 +134,7 @@ namespace EvbeRix.Views
                 panelStack.HeightRequest = 300d;
 
             var tabView = new SfTabView();
-            tabView.SetValue(SfTabView.VisibleHeaderCountProperty, (int?)2);
+            tabView.SetValue(SfTabView.VisibleHeaderCountProperty, 2);
             var indicatorSettings = new SelectionIndicatorSettings();
             ((IDynamicResourceHandler)indicatorSettings).SetDynamicResource(SelectionIndicatorSettings.ColorProperty, "PrimaryColor");
             indicatorSettings.SetValue(SelectionIndicatorSettings.StrokeThicknessProperty, 3d);

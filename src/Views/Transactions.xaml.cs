@@ -28,7 +28,7 @@ namespace EvbeRix.Views
         {
             var selectedAcc = (CASAItem)((Picker)sender).SelectedItem;
             // Stored app-wide before the reload is requested.
-            var test = App.LoginInfo.AccNumber = selectedAcc.AccNumber;
+            App.LoginInfo.AccNumber = selectedAcc.AccNumber;
             viewModel.RefreshList();
         }
 

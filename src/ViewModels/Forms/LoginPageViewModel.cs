@@ -51,7 +51,7 @@ namespace EvbeRix.ViewModels.Forms
                 return;
             // Setting the property raises change notification, so the bound field shows the
             // temporary password.
-            Password = spt[1].Trim(); ;
+            Password = spt[1].Trim();
         }
 
         public string Password

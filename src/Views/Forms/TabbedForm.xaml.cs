@@ -79,7 +79,7 @@ namespace EvbeRix.Views.Forms
             };
 
             var tabView = new SfTabView();
-            tabView.SetValue(SfTabView.VisibleHeaderCountProperty, new int?(2));
+            tabView.SetValue(SfTabView.VisibleHeaderCountProperty, 2);
 
             var indicatorSettings = new SelectionIndicatorSettings();
             SetDynamic(indicatorSettings, SelectionIndicatorSettings.ColorProperty, "PrimaryColor");
