@@ -27,36 +27,36 @@ namespace EvbeRix.ViewModels
             PopupNavigation.Instance.PushAsync(new LoadingPage("Please Wait..."));
             TransData = new ObservableCollection<TransItem>();
 
-            Dictionary<string, List<Dictionary<string, string>>> Message = new Dictionary<string, List<Dictionary<string, string>>>();
-            // Data of 10 characters or fewer is not parsed, so Message stays empty and no accounts
-            // are listed.
+            Dictionary<string, List<Dictionary<string, string>>> loginData = new Dictionary<string, List<Dictionary<string, string>>>();
+            // Data of 10 characters or fewer is not parsed, so loginData stays empty and no
+            // accounts are listed.
             if (App.LoginInfo.Data.Length > 10)
             {
-                Message = JsonConvert.DeserializeObject<Dictionary<string, List<Dictionary<string, string>>>>(App.LoginInfo.Data);
+                loginData = JsonConvert.DeserializeObject<Dictionary<string, List<Dictionary<string, string>>>>(App.LoginInfo.Data);
             }
 
             Accounts = new List<string>();
             CASAData = new List<CASAItem>();
-            var accDict = Comm.GetDictValue(Message, "CASA");
-            if (accDict != null && accDict.Count > 0)
+            var accountRows = Comm.GetDictValue(loginData, "CASA");
+            if (accountRows != null && accountRows.Count > 0)
             {
-                for (int i = 0; i < accDict.Count; i++)
+                for (int i = 0; i < accountRows.Count; i++)
                 {
-                    var CASA2 = new CASAItem();
-                    var dat = accDict[i];
-                    CASA2.AccNumber = Comm.GetDictValue(dat, "AccNumber");
-                    CASA2.AccName = Comm.GetDictValue(dat, "AccName");
+                    var account = new CASAItem();
+                    var dat = accountRows[i];
+                    account.AccNumber = Comm.GetDictValue(dat, "AccNumber");
+                    account.AccName = Comm.GetDictValue(dat, "AccName");
                     // The first account becomes the one that ExecuteLoadItemsCommand requests
                     // transactions for.
                     if (i == 0)
                     {
-                        App.LoginInfo.AccNumber = CASA2.AccNumber;
+                        App.LoginInfo.AccNumber = account.AccNumber;
                     }
                     // AccName gets the number here. For example, name "Savings" and number "123"
                     // give the name and Accounts entry "Savings - 123".
-                    CASA2.AccName = CASA2.AccName + " - " + CASA2.AccNumber;
-                    CASAData.Add(CASA2);
-                    Accounts.Add(CASA2.AccName);
+                    account.AccName = account.AccName + " - " + account.AccNumber;
+                    CASAData.Add(account);
+                    Accounts.Add(account.AccName);
                 }
 
 
@@ -92,20 +92,20 @@ namespace EvbeRix.ViewModels
                 var message = Comm.GetDictValue(respData, "message");
                 if (status.Equals("success"))
                 {
-                    var respdataD = Comm.GetDictValue(respData, "data");
-                    List<Dictionary<string, string>> Data_ = new List<Dictionary<string, string>>();
+                    var rowsJson = Comm.GetDictValue(respData, "data");
+                    List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
                     // As with the login data, a payload of 10 characters or fewer is treated as no
                     // rows.
-                    if (respdataD.Length > 10)
+                    if (rowsJson.Length > 10)
                     {
-                        Data_ = JsonConvert.DeserializeObject<List<Dictionary<string, string>>>(respdataD);
+                        rows = JsonConvert.DeserializeObject<List<Dictionary<string, string>>>(rowsJson);
                     }
-                    if (Data_ != null && Data_.Count > 0)
+                    if (rows != null && rows.Count > 0)
                     {
-                        for (int i = 0; i < Data_.Count; i++)
+                        for (int i = 0; i < rows.Count; i++)
                         {
                             var itm = new TransItem();
-                            var dat = Data_[i];
+                            var dat = rows[i];
 
                             itm.CustomerName = Comm.GetDictValue(dat, "AccNumber");
                             itm.TransactionDescription = Comm.GetDictValue(dat, "Narration");
