@@ -4,7 +4,8 @@ using Xamarin.Forms;
 namespace EvbeRix.Views
 {
     /// <summary>
-    /// The parts a XAML file would have generated for the page that Dashboard.Layout builds in code.
+    /// The parts a XAML file would have generated for the page that Dashboard.Layout builds in
+    /// code.
     /// </summary>
     public partial class Dashboard : ContentPage
     {
